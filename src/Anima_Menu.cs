@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Menu screen: blinks one of two arrow masks every half second, and Return starts the sparks
-/// animation.
+/// animation and then the game.
 /// </summary>
 public class Anima_Menu : MonoBehaviour {
 
@@ -52,9 +52,18 @@ public class Anima_Menu : MonoBehaviour {
         {
             child.enabled = true;
         }
+
+        // The game starts once the sparks have played.
+        Invoke("Start_Game", Sparks_Time);
+    }
+
+    public void Start_Game()
+    {
+        GameManager.getInstance.GameST = GameManagerState.GameState_Game;
     }
 
     private int Arrow_index = 0;
     public GameObject[] masks;
     float Arrow_Interval = 0.5f;
+    float Sparks_Time = 1.0f;
 }
