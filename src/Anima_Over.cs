@@ -69,8 +69,12 @@ public class Anima_Over : MonoBehaviour {
 
     public void Change_To_Menu()
     {
-        // Setting the state first leaves the manager out of the game state before the menu loads.
-        GameManager.getInstance.GameST = GameManagerState.GameState_Title;
+        // Setting the state first leaves the manager out of the game state before the menu loads;
+        // without a GameManager (scene started on its own) the menu simply loads.
+        if (GameManager.getInstance != null)
+        {
+            GameManager.getInstance.GameST = GameManagerState.GameState_Title;
+        }
         SceneManager.LoadScene("Scene/Menu");
     }
 
