@@ -3,14 +3,11 @@ using UnityEngine;
 
 
 /// <summary>
-/// 线组
+/// 线组: one player's trail from a start node to an end node; unfinished trails kill the rival,
+/// finished ones score.
 /// </summary>
 public class LineGroup : MonoBehaviour {
 
-    /// <summary>
-    /// One player's trail from a start node to an end node; unfinished trails kill the rival,
-    /// finished ones score.
-    /// </summary>
     public delegate void AddScore(int sc);
     public event AddScore OnAddScore;
 

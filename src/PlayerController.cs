@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// 玩家配置类
+/// 玩家配置类: reads this player's keys each frame and raises one move action for the owning
+/// PlayerCtrl.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
 
-    /// <summary>
-    /// Reads this player's keys each frame and raises one move action for the owning PlayerCtrl.
-    /// </summary>
     public delegate void ActionDelegate(RoleAction act);
 
     public event ActionDelegate OnAction;
