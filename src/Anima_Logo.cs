@@ -52,7 +52,6 @@ public class Anima_Logo : MonoBehaviour {
 
     public void BunkerClose()
     {
-        Image image = this.transform.Find("mask").GetComponent<Image>();
         close_timer = close_total_time;
     }
 

@@ -116,7 +116,7 @@ public class LineGroup : MonoBehaviour {
 
         // Count plus one percent of it, cut to an integer: 150 pieces score 150 + 1 = 151, under
         // 100 pieces score the count alone.
-        m_Score = (int)m_Lines.Count + (int)(m_Lines.Count * ScoreCoefficient);
+        m_Score = m_Lines.Count + (int)(m_Lines.Count * ScoreCoefficient);
         m_State = LineGroupState.LineGroupState_Complete;
 
         m_CurLifeTime = MaxLifeTime;

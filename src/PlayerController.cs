@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        PlayerCtrl cachCtrl = base.gameObject.GetComponent<PlayerCtrl>();
+        PlayerCtrl cachCtrl = this.gameObject.GetComponent<PlayerCtrl>();
         // Needs a PlayerCtrl on the same object, otherwise this line throws.
         OnAction += cachCtrl.Action;
     }
